@@ -1,0 +1,82 @@
+/*
+ * Stand-in for the Lobi ranking service (not the service): accounts and rankings kept in memory.
+ * Each ranking keeps every player's best score; a player's rank is 1 + the number of players with
+ * a higher score, and a player with no score in it is unranked (-1). Every call answers through
+ * its callback with an APIStatusCode.
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Beltelio.Lobi.SDK
+{
+	public static class LobiService
+	{
+		internal class Player
+		{
+			public string name;
+			public readonly Dictionary<string, long> best = new Dictionary<string, long>();
+		}
+
+		internal static readonly List<Player> players = new List<Player>();
+		static Player me;
+
+		/// <summary>Makes a new account under that name, and this device's account from now on.</summary>
+		public static void SignUp(string name, Action<APIStatusCode> callback)
+		{
+			me = new Player { name = name };
+			players.Add(me);
+			callback(APIStatusCode.Success);
+		}
+
+		public static void Rename(string name, Action<APIStatusCode> callback)
+		{
+			if (me == null) { callback(APIStatusCode.ResponseError); return; }
+			me.name = name;
+			callback(APIStatusCode.Success);
+		}
+
+		/// <summary>Keeps the better of the score sent and the player's best in that ranking.</summary>
+		public static void SendScore(string rankingId, long score, Action<APIStatusCode> callback)
+		{
+			if (me == null) { callback(APIStatusCode.ResponseError); return; }
+			me.best[rankingId] = me.best.TryGetValue(rankingId, out var old) ? Math.Max(old, score) : score;
+			callback(APIStatusCode.Success);
+		}
+
+		public static void GetRank(string rankingId, Action<APIStatusCode, int> callback)
+		{
+			if (me == null) { callback(APIStatusCode.ResponseError, -1); return; }
+			callback(APIStatusCode.Success, RankOf(me, rankingId));
+		}
+
+		internal static int RankOf(Player p, string rankingId) => p.best.TryGetValue(rankingId, out var score)
+			? 1 + players.Count(o => o.best.TryGetValue(rankingId, out var s) && s > score) : -1;
+
+		/// <summary>Forgets every account and score.</summary>
+		public static void Reset()
+		{
+			players.Clear();
+			me = null;
+		}
+	}
+}
+
+namespace com.beltelio.lobi.sdk.ranking.unity
+{
+	using Beltelio.Lobi.SDK;
+
+	/// <summary>The service's Java side, which the bridge reaches through AndroidJavaClass: prints each ranking.</summary>
+	public static class LobiRankingBridge
+	{
+		public static void presentRanking()
+		{
+			foreach (var id in LobiService.players.SelectMany(p => p.best.Keys).Distinct().OrderBy(k => k))
+			{
+				Console.WriteLine("ranking " + id + ":");
+				foreach (var p in LobiService.players.Where(p => p.best.ContainsKey(id)).OrderBy(p => LobiService.RankOf(p, id)))
+					Console.WriteLine("  " + LobiService.RankOf(p, id) + " " + p.name + " " + p.best[id]);
+			}
+		}
+	}
+}
