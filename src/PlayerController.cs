@@ -662,6 +662,7 @@ public class PlayerController : MonoBehaviour {
 		SingletonMonoBehaviour<RankingManager>.Instance.SendRanking(RankingManager.RankingType.Score2, total);
 
 		PlayerPrefs.Save();
+		FindObjectOfType<SaveController>().SaveData();
 
 		googleAnalytics.LogScreen("Distance_" + Mathf.Ceil(distance / 100) * 100);
 	}

@@ -40,10 +40,8 @@ public class RankingManager : SingletonMonoBehaviour<RankingManager>
 		{
 			return;
 		}
-		LobiService.SignUp(name, status => {
-			isSignedUp = status == APIStatusCode.Success;
-			Debug.Log("SighUp: " + status);
-		});
+		isSignedUp = true;
+		LobiService.SignUp(name, status => Debug.Log("SighUp: " + status));
 	}
 
 	public void ChangeName(string name)

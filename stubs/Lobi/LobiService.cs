@@ -1,12 +1,14 @@
 /*
  * Stand-in for the Lobi ranking service (not the service): accounts and rankings kept in memory.
  * Each ranking keeps every player's best score; a player's rank is 1 + the number of players with
- * a higher score, and a player with no score in it is unranked (-1). Every call answers through
- * its callback with an APIStatusCode.
+ * a higher score, and a player with no score in it is unranked (-1). Every call does its work at
+ * once and answers through its callback with an APIStatusCode half a second (30 frames) later, as
+ * a network answer would, delivered on the main thread by a kept receiver object.
  */
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 
 namespace Beltelio.Lobi.SDK
 {
@@ -26,38 +28,63 @@ namespace Beltelio.Lobi.SDK
 		{
 			me = new Player { name = name };
 			players.Add(me);
-			callback(APIStatusCode.Success);
+			Answer(() => callback(APIStatusCode.Success));
 		}
 
 		public static void Rename(string name, Action<APIStatusCode> callback)
 		{
-			if (me == null) { callback(APIStatusCode.ResponseError); return; }
-			me.name = name;
-			callback(APIStatusCode.Success);
+			if (me != null) me.name = name;
+			Answer(() => callback(me != null ? APIStatusCode.Success : APIStatusCode.ResponseError));
 		}
 
 		/// <summary>Keeps the better of the score sent and the player's best in that ranking.</summary>
 		public static void SendScore(string rankingId, long score, Action<APIStatusCode> callback)
 		{
-			if (me == null) { callback(APIStatusCode.ResponseError); return; }
-			me.best[rankingId] = me.best.TryGetValue(rankingId, out var old) ? Math.Max(old, score) : score;
-			callback(APIStatusCode.Success);
+			if (me != null) me.best[rankingId] = me.best.TryGetValue(rankingId, out var old) ? Math.Max(old, score) : score;
+			Answer(() => callback(me != null ? APIStatusCode.Success : APIStatusCode.ResponseError));
 		}
 
 		public static void GetRank(string rankingId, Action<APIStatusCode, int> callback)
 		{
-			if (me == null) { callback(APIStatusCode.ResponseError, -1); return; }
-			callback(APIStatusCode.Success, RankOf(me, rankingId));
+			int rank = me != null ? RankOf(me, rankingId) : -1;
+			Answer(() => callback(me != null ? APIStatusCode.Success : APIStatusCode.ResponseError, rank));
 		}
 
 		internal static int RankOf(Player p, string rankingId) => p.best.TryGetValue(rankingId, out var score)
 			? 1 + players.Count(o => o.best.TryGetValue(rankingId, out var s) && s > score) : -1;
 
-		/// <summary>Forgets every account and score.</summary>
+		/// <summary>Forgets every account, score and answer not yet delivered.</summary>
 		public static void Reset()
 		{
 			players.Clear();
 			me = null;
+			Receiver.pending.Clear();
+		}
+
+		static void Answer(Action answer)
+		{
+			if (!Receiver.instance)
+			{
+				var go = new GameObject("LobiReceiver");
+				Receiver.instance = go.AddComponent<Receiver>();
+				UnityEngine.Object.DontDestroyOnLoad(go);
+			}
+			Receiver.pending.Add(new KeyValuePair<int, Action>(Time.frameCount + 30, answer));
+		}
+
+		class Receiver : MonoBehaviour
+		{
+			internal static Receiver instance;
+			internal static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
+
+			void Update()
+			{
+				foreach (var answer in pending.Where(p => p.Key <= Time.frameCount).ToArray())
+				{
+					pending.Remove(answer);
+					answer.Value();
+				}
+			}
 		}
 	}
 }

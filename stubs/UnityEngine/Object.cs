@@ -33,6 +33,7 @@ namespace UnityEngine
 			Engine.kept.Add(go.transform.root.gameObject);
 		}
 
+		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static Object FindObjectOfType(Type type) =>
 			Engine.Active().SelectMany(g => g.components).FirstOrDefault(c => type.IsInstanceOfType(c));
 
@@ -69,6 +70,7 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
 
 		public T AddComponent<T>() where T : Component, new() => (T)AddComponent(new T());

@@ -20,6 +20,8 @@ public class RankingTests : TestBase
 
 		ranking.SighUp("鈴木");
 		ranking.SendRanking(RankingManager.RankingType.Score1, 0);
+		Assert.Equal(-1, ranking.MyRankList[RankingManager.RankingType.Score1]);
+		for (int i = 0; i < 61; i++) Engine.Step();
 
 		Assert.Equal(1, ranking.MyRankList[RankingManager.RankingType.Score1]);
 		Assert.Equal(1, PlayerPrefs.GetInt("Score1Txt"));
@@ -35,6 +37,7 @@ public class RankingTests : TestBase
 		ranking.SighUp("鈴木");
 
 		ranking.SendRanking(RankingManager.RankingType.Score2, 500);
+		for (int i = 0; i < 61; i++) Engine.Step();
 
 		Assert.Equal(2, ranking.MyRankList[RankingManager.RankingType.Score2]);
 	}
