@@ -19,6 +19,7 @@ public abstract class TestBase : IDisposable
 		Engine.Reset();
 		LobiService.Reset();
 		Engine.SceneLoader = Scenes.Load;
+		ScriptsManager.ForceInit();
 	}
 
 	public void Dispose()
