@@ -152,5 +152,5 @@ namespace UnityEngine.UI
 
 	public class InputField : Behaviour { public string text = ""; }
 	public class Slider : Behaviour { public float value; }
-	public class Toggle : Behaviour { public bool isOn; }
+	public class Toggle : Behaviour { }
 }

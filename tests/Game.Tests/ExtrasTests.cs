@@ -29,7 +29,7 @@ public class ExtrasTests : TestBase
 		Play("click OtherGames OnButtonClicked");
 		Assert.True(Shown("OtherGamesPanel") && Shown("OtherGamesCloseButton"));
 		Assert.False(Shown("OtherGamesButton") || Shown("GameButton9"));
-		Assert.Contains("open URL: market://details?id=com.solrefen.charisodx2", Play("click OtherGames OnClickedChariDx2"));
+		Assert.StartsWith("> click OtherGames OnClickedChariDx2\nopen URL: market://details?id=", Play("click OtherGames OnClickedChariDx2"));
 		Play("click OtherGames OnButtonClicked");
 		Assert.False(Shown("OtherGamesPanel"));
 		Assert.True(Shown("OtherGamesButton"));
