@@ -7,7 +7,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -73,11 +72,9 @@ namespace UnityEngine
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
 
-		public T AddComponent<T>() where T : Component, new() => (T)AddComponent(new T());
-
-		internal Component AddComponent(Component c)
+		public T AddComponent<T>() where T : Component, new()
 		{
-			c.gameObject = this;
+			var c = new T { gameObject = this };
 			components.Add(c);
 			Engine.Awaken(this);
 			return c;
