@@ -68,8 +68,8 @@ public static class Host
 			before.Clear();
 		}
 		var after = Screen();
-		foreach (var (name, text) in after.Where(p => !before.TryGetValue(p.Key, out var old) || old != p.Value))
-			Console.WriteLine("  " + name.name + (text == null ? " shown" : ": " + text));
+		foreach (var (go, text) in after.Where(p => !before.TryGetValue(p.Key, out var old) || old != p.Value))
+			Console.WriteLine("  " + go.name + (text == null ? " shown" : ": " + text));
 		foreach (var hidden in before.Keys.Where(g => !after.ContainsKey(g)))
 			Console.WriteLine("  " + hidden.name + " hidden");
 	}
