@@ -33,22 +33,28 @@ namespace Beltelio.Lobi.SDK
 
 		public static void Rename(string name, Action<APIStatusCode> callback)
 		{
+			var status = Status;
 			if (me != null) me.name = name;
-			Answer(() => callback(me != null ? APIStatusCode.Success : APIStatusCode.ResponseError));
+			Answer(() => callback(status));
 		}
 
 		/// <summary>Keeps the better of the score sent and the player's best in that ranking.</summary>
 		public static void SendScore(string rankingId, long score, Action<APIStatusCode> callback)
 		{
+			var status = Status;
 			if (me != null) me.best[rankingId] = me.best.TryGetValue(rankingId, out var old) ? Math.Max(old, score) : score;
-			Answer(() => callback(me != null ? APIStatusCode.Success : APIStatusCode.ResponseError));
+			Answer(() => callback(status));
 		}
 
 		public static void GetRank(string rankingId, Action<APIStatusCode, int> callback)
 		{
+			var status = Status;
 			int rank = me != null ? RankOf(me, rankingId) : -1;
-			Answer(() => callback(me != null ? APIStatusCode.Success : APIStatusCode.ResponseError, rank));
+			Answer(() => callback(status, rank));
 		}
+
+		/// <summary>The answer to a call made now: an error before any sign-up.</summary>
+		static APIStatusCode Status => me != null ? APIStatusCode.Success : APIStatusCode.ResponseError;
 
 		internal static int RankOf(Player p, string rankingId) => p.best.TryGetValue(rankingId, out var score)
 			? 1 + players.Count(o => o.best.TryGetValue(rankingId, out var s) && s > score) : -1;
