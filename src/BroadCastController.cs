@@ -51,9 +51,9 @@ public class BroadCastController : MonoBehaviour
         timerWait = 3f;
         isFinalMessage = false;
 
-        // Init must run before the first OnEvent. The start lines then appear once timerBroadCast
-        // passes the 3-second wait set above.
-        ScriptsManager.Init(true);
+        // ForceInit must run before the first OnEvent, and reads the names saved in the settings for
+        // each run. The start lines then appear once timerBroadCast passes the 3-second wait set above.
+        ScriptsManager.ForceInit(true);
 
         ScriptsManager.OnEvent("on_start", this.broadcastList);
         

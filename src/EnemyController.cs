@@ -288,7 +288,7 @@ public class EnemyController : MonoBehaviour
 			this.animator.SetBool("jump", true);
 			break;
 		case "StageEnd":
-			this.soundCtl.PlaySe("dead");
+			this.soundCtl.PlaySe("dead1");
 			if (!this.isDead)
 			{
 				this.sgGene.isEnemyDead();

@@ -1,12 +1,13 @@
 /*
  * The host example: does the engine's part. It registers the scenes, starts at Splash, runs the
  * frames and passes a person's input in, one command a line from standard input. After each
- * command it prints the labels whose text changed and the UI objects shown or hidden.
+ * command it prints the labels and fields whose text changed and the UI objects shown or hidden.
  */
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -39,6 +40,8 @@ public static class Host
 		string Arg(int i) => words.Length > i ? words[i] : null;
 		try
 		{
+			// A person presses, types or slides only on a screen that has been drawn: a frame passes first.
+			if (words[0] == "click" || words[0] == "type" || words[0] == "slide") Engine.Step();
 			switch (words[0])
 			{
 				case "frames": Frames(int.Parse(Arg(1))); break;
@@ -57,9 +60,9 @@ public static class Host
 				default: Console.WriteLine("unknown command: " + words[0]); return;
 			}
 		}
-		catch (Exception e) when (e is ArgumentException || e is FormatException || e is NullReferenceException)
+		catch (Exception e)
 		{
-			Console.WriteLine("error: " + e.Message);
+			Console.WriteLine("error: " + ((e as TargetInvocationException)?.InnerException ?? e).Message);
 			return;
 		}
 		if (Engine.SceneName != scene || before.Keys.Any(g => !g))
@@ -74,18 +77,20 @@ public static class Host
 			Console.WriteLine("  " + hidden.name + " hidden");
 	}
 
-	/// <summary>Active UI objects: a label's text, null for any other object under a Canvas.</summary>
+	/// <summary>Active UI objects: a label's or field's text, null for any other object under a Canvas.</summary>
 	static Dictionary<GameObject, string> Screen() => Engine.Objects
 		.Where(g => g.activeInHierarchy && g.transform.root.gameObject.name == "Canvas" && g.name != "Canvas")
-		.ToDictionary(g => g, g => g.GetComponent<Text>()?.text);
+		.ToDictionary(g => g, g => g.GetComponent<Text>()?.text ?? g.GetComponent<InputField>()?.text);
 
 	public static void Frames(int count)
 	{
 		for (int i = 0; i < count; i++) Engine.Step();
 	}
 
-	public static GameObject Active(string name) =>
-		GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
+	/// <summary>The newest active object so named: a rival that died stays in the scene beside the next one.</summary>
+	public static GameObject Active(string name) => Newest(g => g.name == name) ?? throw new ArgumentException("no active object " + name);
+
+	static GameObject Newest(Func<GameObject, bool> match) => Engine.Objects.LastOrDefault(g => g.activeInHierarchy && match(g));
 
 	public static T Find<T>(string name) => Active(name).GetComponent<T>();
 
@@ -112,7 +117,7 @@ public static class Host
 	/// <summary>A physics message to the object (the runner when none is named) from an object tagged TAG.</summary>
 	public static void Touch(string message, string tag, string name = null)
 	{
-		var other = GameObject.FindGameObjectWithTag(tag) ?? Engine.Prefab(new GameObject(tag) { tag = tag });
+		var other = Newest(g => g.tag == tag) ?? Engine.Prefab(new GameObject(tag) { tag = tag });
 		var collider = other.GetComponent<Collider>() ?? other.AddComponent<Collider>();
 		object arg = message == "OnControllerColliderHit" ? new ControllerColliderHit(other) : collider;
 		Active(name ?? "Player").SendMessage(message, arg);
@@ -133,7 +138,7 @@ public static class Host
 			Console.WriteLine("  " + go.name + (text != null ? ": " + text : sprite != null ? " [" + sprite.name + "]" : ""));
 		}
 		foreach (var name in new[] { "Player", "Enemy(Clone)", "TitleRunner" })
-			if (GameObject.Find(name) is GameObject go && go)
+			if (Newest(g => g.name == name) is GameObject go)
 				Console.WriteLine("  " + name + " at " + go.transform.position);
 	}
 }

@@ -33,6 +33,8 @@ namespace UnityEngine
 		public bool loop;
 		public float volume = 1f;
 		public float time;
+		/// <summary>Play on awake, the engine's default: a source that has its clip when its object wakes starts playing.</summary>
+		[NonSerialized] internal bool awoken;
 		public bool isPlaying { get; private set; }
 
 		public void Play()

@@ -1,4 +1,4 @@
-using Beltelio.Lobi.SDK;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -28,18 +28,28 @@ public class RankingTests : TestBase
 		Assert.Equal(-1, ranking.MyRankList[RankingManager.RankingType.Score2]);
 	}
 
-	[Fact]
-	public void ScoreBelowAnotherPlayersRanksSecond()
+	/// <summary>Title, a run of about METRES, the result with its rank.</summary>
+	static string RunAbout(int metres)
 	{
-		LobiService.SignUp("rival", s => { });
-		LobiService.SendScore("Score2", 900, s => { });
-		var ranking = NewManager();
-		ranking.SighUp("鈴木");
+		Title();
+		return Play($"frames 61\nclick Title OnStartButtonClicked\nframes {25 + metres * 2}\nhit Wall\nframes 65");
+	}
 
-		ranking.SendRanking(RankingManager.RankingType.Score2, 500);
-		for (int i = 0; i < 61; i++) Engine.Step();
+	[Fact]
+	public void EveryDeviceKeepsItsOwnAccountOnTheSharedRanking()
+	{
+		RunAbout(300);
+		Device(Path.Combine(dataPath, "b"));
+		PlayerPrefs.SetString("playerName", "山田");
+		string shown = RunAbout(100);
+		Assert.Contains("\n  RankLabel: 2 位", shown);
+		Assert.Contains("ResultRankLabel: 2 位", shown);
 
-		Assert.Equal(2, ranking.MyRankList[RankingManager.RankingType.Score2]);
+		Device(dataPath);
+		Title();
+		Host.Frames(61);
+		Assert.Equal("1 位", Label("RankLabel"));
+		Assert.Matches(@"ranking Score1:\n  1 鈴木 \d{3}\n  2 山田 \d{2,3}\nranking Score2:", Play("click Title ShowPresentRank"));
 	}
 
 	[Fact]

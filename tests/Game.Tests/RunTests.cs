@@ -73,6 +73,13 @@ public class RunTests : TestBase
 		var bridge = (GameObject)UnityEngine.Object.Instantiate(Stage.trapTips[4]);
 		Host.Touch("OnTriggerEnter", "Player", bridge.name);
 		Assert.True(bridge.GetComponent<Rigidbody>().velocity.z > 50f);
+		var fan = (GameObject)UnityEngine.Object.Instantiate(Stage.trapTips[2]);
+		Host.Frames(1);
+		PlayerPrefs.SetInt("isSoundOffSE", 1);
+		var quietFan = (GameObject)UnityEngine.Object.Instantiate(Stage.trapTips[2]);
+		Host.Frames(1);
+		Assert.True(fan.GetComponent<AudioSource>().isPlaying);
+		Assert.False(quietFan.GetComponent<AudioSource>().isPlaying);
 	}
 
 	[Fact]
@@ -93,16 +100,16 @@ public class RunTests : TestBase
 		Assert.Equal(3, Get<PlayerController>("Player").countJump);
 	}
 
-	/// <summary>Runs until the rival is out.</summary>
+	/// <summary>Runs until a rival is out: the newest.</summary>
 	static GameObject Rival()
 	{
-		for (int i = 0; i < 900 && !Engine.Objects.Any(g => g.name == "Enemy(Clone)"); i++) Engine.Step();
+		for (int i = 0; i < 3000 && !Stage.enemyAppear; i++) Engine.Step();
 		Host.Frames(10);
-		return Object("Enemy(Clone)");
+		return Engine.Objects.Last(g => g.name == "Enemy(Clone)");
 	}
 
 	[Fact]
-	public void TheRivalAppearsBehindChasesJumpsAtHolesAndDiesAtAWall()
+	public void RivalsAppearBehindChaseJumpAtHolesAndDieAtTheEndOrAWall()
 	{
 		Run();
 		var rival = Rival();
@@ -114,9 +121,14 @@ public class RunTests : TestBase
 
 		Play("enter Hole RivalSensor\nframes 3");
 		Assert.True(rival.transform.position.y > 0f);
-		Play("hit Wall Enemy(Clone)");
-		Assert.True(rival.GetComponent<EnemyController>().IsDead());
+		Play("enter StageEnd Enemy(Clone)");
+		Assert.True(rival.GetComponent<EnemyController>().IsDead() && Playing("dead1"));
 		Assert.False(Stage.enemyAppear);
+
+		var second = Rival();
+		Play("enter Player RivalTouch\nhit Wall Enemy(Clone)");
+		Assert.True(Get<PlayerController>("Player").IsDead());
+		Assert.True(second.GetComponent<EnemyController>().IsDead());
 	}
 
 	[Theory]
@@ -168,12 +180,11 @@ public class RunTests : TestBase
 	}
 
 	[Fact]
-	public void CommentaryStartsWithTheNamesFromTheSettings()
+	public void EachRunsCommentaryStartsWithTheNamesFromTheSettings()
 	{
-		PlayerPrefs.SetString("playerName", "山田");
-		PlayerPrefs.SetString("broadName", "伊藤");
-		ScriptsManager.ForceInit();
 		Run();
+		Play("click GameController OnHome\nframes 1\nclick Title ClickSettingOn\ntype PlayerNameField 山田\ntype BroadNameField 伊藤\n" +
+			"click SettingPanel OnClickButton\nclick Title OnStartButtonClicked\nframes 25");
 		Host.Frames(190);
 		Assert.Contains(Label("Broadcast1"), new[] { "さあ、レースが始まりました！", "各選手、一斉にスタート！" });
 		Host.Frames(180);

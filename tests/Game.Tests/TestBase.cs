@@ -8,14 +8,22 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts on a fresh engine, ranking service and save folder, and ends with no script error.</summary>
+/// <summary>Each test starts on a fresh engine, ranking server and save folder, and ends with no script error.</summary>
 public abstract class TestBase : IDisposable
 {
 	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
 
 	protected TestBase()
 	{
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+		Environment.SetEnvironmentVariable("LOBI_RANKING_FILE", dataPath + ".lobi.json");
+		Device(dataPath);
+	}
+
+	/// <summary>The program started anew on the device whose persistent data folder is PATH.</summary>
+	protected static void Device(string path)
+	{
+		Assert.Empty(Engine.Errors);
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", path);
 		Engine.Reset();
 		LobiService.Reset();
 		Engine.SceneLoader = Scenes.Load;
@@ -27,6 +35,7 @@ public abstract class TestBase : IDisposable
 		var errors = Engine.Errors.ToArray();
 		Engine.Reset();
 		if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
+		File.Delete(dataPath + ".lobi.json");
 		Assert.Empty(errors);
 	}
 

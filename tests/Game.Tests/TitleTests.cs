@@ -90,9 +90,10 @@ public class TitleTests : TestBase
 	public void SettingsSaveTheNamesAndTheSound()
 	{
 		Title();
-		Play("click Title ClickSettingOn\nframes 1\ntype PlayerNameField 山田\ntype EnemyNameField 高橋\ntype BroadNameField 伊藤\n" +
-			"slide BgmSlider 0\nclick SettingPanel OnClickSound\nslide SeSlider 0\nclick SettingPanel OnClickSoundSE\n" +
+		string shown = Play("click Title ClickSettingOn\nslide SeSlider 0\nclick SettingPanel OnClickSoundSE\ntype PlayerNameField 山田\n" +
+			"type EnemyNameField 高橋\ntype BroadNameField 伊藤\nslide BgmSlider 0\nclick SettingPanel OnClickSound\n" +
 			"click SoundButton OnClickBtn\nclick SettingPanel OnClickButton\nframes 61");
+		Assert.Contains("  PlayerNameField: 鈴木\n  EnemyNameField: 佐藤\n", shown);
 		Assert.Equal(("山田", "高橋", "伊藤"), (PlayerPrefs.GetString("playerName"), PlayerPrefs.GetString("enemyName"), PlayerPrefs.GetString("broadName")));
 		Assert.Equal((1, 1), (PlayerPrefs.GetInt("isSoundOff"), PlayerPrefs.GetInt("isSoundOffSE")));
 		Assert.False(Playing("bgm"));
