@@ -52,7 +52,7 @@ public static class Scenes
 
 	static GameObject Prefab(string name, string tag)
 	{
-		var go = new GameObject(name) { tag = tag };
+		var go = Obj(name, null, tag);
 		go.AddComponent<Collider>();
 		return Engine.Prefab(go);
 	}
@@ -237,7 +237,7 @@ public static class Scenes
 
 	static GameObject Runner(string name, string tag, string bodyName, out GameObject body)
 	{
-		var go = new GameObject(name) { tag = tag };
+		var go = Obj(name, null, tag);
 		go.AddComponent<CharacterController>();
 		go.AddComponent<Animator>();
 		body = Obj(bodyName, go);
