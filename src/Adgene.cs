@@ -163,7 +163,7 @@ public class Adgene : MonoBehaviour {
 		
 		
 		// 広告通知先のオブジェクト（Callbackをキャッチする為に必要）
-		ADGUnitySDK.MessageObjName = "MainCamera";
+		ADGUnitySDK.MessageObjName = "Main Camera";
 	}
 	
 

@@ -87,6 +87,8 @@ public class CameraController : MonoBehaviour
             {
                 this.isSun1Show = true;
             }
+            this.sun1.SetActive(this.isSun1Show);
+            this.sun2.SetActive(!this.isSun1Show);
 
         }
 

@@ -111,10 +111,9 @@ public class EnemyCamera : MonoBehaviour
 		}
 		
 		
-		// No slide offset is added to z, so the camera keeps its Start distance on every axis.
 		diffIgnoreY.x = target.transform.position.x - this.diff.x;
 		diffIgnoreY.y = target.transform.position.y - this.diff.y;
-        diffIgnoreY.z = target.transform.position.z - this.diff.z ;
+        diffIgnoreY.z = target.transform.position.z - this.diff.z + this.cameraPostionPlus;
 		
 		//　追跡対象の座標からカメラの演出用のオフセット値を引いて、カメラの座標とする
 		this.transform.position = Vector3.Lerp(this.transform.position, diffIgnoreY, Time.deltaTime * followSpeed);

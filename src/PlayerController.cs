@@ -664,7 +664,7 @@ public class PlayerController : MonoBehaviour {
 		PlayerPrefs.Save();
 		FindObjectOfType<SaveController>().SaveData();
 
-		googleAnalytics.LogScreen("Distance_" + Mathf.Ceil(distance / 100) * 100);
+		googleAnalytics.LogScreen("Distance_" + Mathf.Ceil(distance / 100f) * 100);
 	}
 	
 }

@@ -32,7 +32,7 @@ public sealed class ScriptEvent
 
     public void BuildTextWithCond(List<string> scripts, int param)
     {
-        foreach (ScriptCondition cond in this.conditions)
+        foreach (ScriptCondition cond in this.conditions ?? new ScriptCondition[0])
         {
             if (cond.BuildTextIf(scripts, param))
             {

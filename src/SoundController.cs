@@ -122,6 +122,7 @@ public class SoundController : MonoBehaviour {
     void StopBgm()
     {
         bgmSound.Stop();
+        bgmSound2.Stop();
     }
 
     public void SetSoundOnOff()

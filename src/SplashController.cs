@@ -47,7 +47,7 @@ public class SplashController : MonoBehaviour {
             }
 
             imgAlpha += 0.02f;
-            if (imgAlpha > 1.0f&&sePlay==false)
+            if (imgAlpha > 1.0f)
             {
                 imgAlpha = 1.0f;
 

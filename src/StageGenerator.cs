@@ -841,7 +841,7 @@ public class StageGenerator : MonoBehaviour
 						if(mapList[0] == 1){
 								lastStageTip = 1;
 								if(isSpringSet){
-										cubutouyukka += springYRand / 10;
+										cubutouyukka += springYRand / 10f;
 								}
 						}
 

@@ -28,12 +28,12 @@ public class TestMode : MonoBehaviour
         if (PlayerPrefs.GetFloat("spdZ") != 0)
         {
             speed.text = FloatToString(PlayerPrefs.GetFloat("spdZ"));
-            posX.text = FloatToString(PlayerPrefs.GetFloat("posX"));
-            posY.text = FloatToString(PlayerPrefs.GetFloat("posY"));
-            posZ.text = FloatToString(PlayerPrefs.GetFloat("posZ"));
-            rotX.text = FloatToString(PlayerPrefs.GetFloat("rotX"));
-            rotY.text = FloatToString(PlayerPrefs.GetFloat("rotY"));
-            rotZ.text = FloatToString(PlayerPrefs.GetFloat("rotZ"));
+            posX.text = FloatToString(PlayerPrefs.GetFloat("posX", posXDefault));
+            posY.text = FloatToString(PlayerPrefs.GetFloat("posY", posYDefault));
+            posZ.text = FloatToString(PlayerPrefs.GetFloat("posZ", posZDefault));
+            rotX.text = FloatToString(PlayerPrefs.GetFloat("rotX", rotXDefault));
+            rotY.text = FloatToString(PlayerPrefs.GetFloat("rotY", rotYDefault));
+            rotZ.text = FloatToString(PlayerPrefs.GetFloat("rotZ", rotZDefault));
         }
         else
         {

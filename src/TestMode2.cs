@@ -22,9 +22,9 @@ public class TestMode2 : MonoBehaviour
         if (PlayerPrefs.GetFloat("spdZ") != 0)
         {
             startSpeedZ.text = FloatToString(PlayerPrefs.GetFloat("spdZ"));
-            maxSpeedZ.text = FloatToString(PlayerPrefs.GetFloat("maxSpdZ"));
-            intervalMeter.text = FloatToString(PlayerPrefs.GetFloat("intervalMeter"));
-            intervalSpeed.text = FloatToString(PlayerPrefs.GetFloat("intervalSpeed"));
+            maxSpeedZ.text = FloatToString(PlayerPrefs.GetFloat("maxSpdZ", mspeedDefault));
+            intervalMeter.text = FloatToString(PlayerPrefs.GetFloat("intervalMeter", meterDefault));
+            intervalSpeed.text = FloatToString(PlayerPrefs.GetFloat("intervalSpeed", speedDefault));
         }
         else
         {

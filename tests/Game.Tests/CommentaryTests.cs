@@ -58,6 +58,7 @@ public class CommentaryTests : TestBase
 		Assert.Equal(new[] { "five" }, Build(ev, 7));
 		Assert.Equal(new[] { "three" }, Build(ev, 3));
 		Assert.Equal(new[] { "fallback" }, Build(ev, 1));
+		Assert.Equal(new[] { "text only" }, Build(@"{""name"":""e"",""text"":[[""text only""]]}", 1));
 	}
 
 	[Theory]
