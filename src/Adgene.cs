@@ -15,7 +15,7 @@ public class Adgene : MonoBehaviour {
 	************************************************/
 	private int iphoneX;
 	/// <summary>
-	/// Offsets for the banners: both are set to 0 in Start and cast to float for the X and Y of all
+	/// Offsets for the banners: both are set to 0 in Start and give the X and Y of all
 	/// three slots, so changing them moves every banner at once.
 	/// </summary>
 	private int iphoneY;
@@ -66,8 +66,8 @@ public class Adgene : MonoBehaviour {
 		ADGUnitySDK.AdType = "SP";
 
 		// 座標を設定
-		ADGUnitySDK.X = (float)iphoneX;
-		ADGUnitySDK.Y = (float)iphoneY;
+		ADGUnitySDK.X = iphoneX;
+		ADGUnitySDK.Y = iphoneY;
 		// Horizontal and Vertical anchor the banner at the bottom centre, and X and Y carry the 0
 		// offsets from above.
 		ADGUnitySDK.Horizontal = "CENTER";
@@ -94,8 +94,8 @@ public class Adgene : MonoBehaviour {
 		ADGUnitySDK2.AdType = "SP";
 
 		// 座標を設定
-		ADGUnitySDK2.X = (float)iphoneX;
-		ADGUnitySDK2.Y = (float)iphoneY;
+		ADGUnitySDK2.X = iphoneX;
+		ADGUnitySDK2.Y = iphoneY;
 		ADGUnitySDK2.Horizontal = "CENTER";
 		ADGUnitySDK2.Vertical = "BOTTOM";
 		
@@ -119,8 +119,8 @@ public class Adgene : MonoBehaviour {
 		ADGUnitySDK3.AdType = "SP";
 
 		// 座標を設定
-		ADGUnitySDK3.X = (float)iphoneX;
-		ADGUnitySDK3.Y = (float)iphoneY;
+		ADGUnitySDK3.X = iphoneX;
+		ADGUnitySDK3.Y = iphoneY;
 		ADGUnitySDK3.Horizontal = "CENTER";
 		ADGUnitySDK3.Vertical = "BOTTOM";
 		

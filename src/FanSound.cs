@@ -4,8 +4,7 @@ public class FanSound : MonoBehaviour
 {
 	private void Start()
 	{
-		int @int = PlayerPrefs.GetInt("isSoundOffSE");
-		if (@int == 1)
+		if (PlayerPrefs.GetInt("isSoundOffSE") == 1)
 		{
 			this.fanOb.GetComponent<AudioSource>().Stop();
 		}

@@ -100,7 +100,7 @@ public class GameConroller : MonoBehaviour
 			}
 			this.btnSet.GetComponent<Image>().color = new Color(1f, 1f, 1f, this.btnAlpah);
 		}
-		int num = (int)Mathf.Floor((float)this.distance / this.intervalMeter);
+		int num = (int)Mathf.Floor(this.distance / this.intervalMeter);
 		this.distanceTemp += Time.deltaTime * 30f;
 		this.distance = (int)this.distanceTemp;
 		if (this.distance - this.lastDistance > 100)

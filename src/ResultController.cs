@@ -48,7 +48,7 @@ public class ResultController : MonoBehaviour
 		isClicked = false;
 
 		//ランキング表示
-		int myRank =  (int)SingletonMonoBehaviour<RankingManager>.Instance.MyRankList[RankingManager.RankingType.Score1];
+		int myRank =  SingletonMonoBehaviour<RankingManager>.Instance.MyRankList[RankingManager.RankingType.Score1];
 		if( myRank > 0 ) {
 			if( PlayerPrefs.GetInt( "IsHighScore" ) == 1 ) {
 				txtRanking.text = "通信中...";

@@ -134,8 +134,8 @@ public class StageGenerator : MonoBehaviour
 				lastStageTip = 1;
 
 				//ステージ用map初期値&細まり初期値&曲がりイニシャライズ
-				yData = (float)0;
-				xData = (float)0;
+				yData = 0;
+				xData = 0;
 				curveInterval = 0;
 				isCurveEnd = true;
 				isCurveRight = false;
@@ -766,11 +766,11 @@ public class StageGenerator : MonoBehaviour
 						if(lastStageTip == 0){
 								ffs = 0;
 						}
-						GameObject Hmaru = (GameObject)stageTips[ffs];
+						GameObject Hmaru = stageTips[ffs];
 						lastStageTip = 1;
 						float cubutouyukka = yData - cubuYSize;
 						if(mapList[0] == 0){
-								Hmaru = (GameObject)stageTipsHole[rnd1];
+								Hmaru = stageTipsHole[rnd1];
 								cubutouyukka = yData - cubuYSize - mt - 2.5f;
 								lastStageTip = 0;
 						}
@@ -793,11 +793,11 @@ public class StageGenerator : MonoBehaviour
 						if(lastStageTip == 0){
 								ffs = 0;
 						}
-						GameObject Hmaru = (GameObject)stageTips[ffs];
+						GameObject Hmaru = stageTips[ffs];
 						lastStageTip = 1;
 						float cubutouyukka = yData - cubuYSize;
 						if(mapList[0] == 0){
-								Hmaru = (GameObject)stageTipsHole[rnd1];
+								Hmaru = stageTipsHole[rnd1];
 								cubutouyukka = yData - cubuYSize - mt - 2.5f;
 								lastStageTip = 0;
 						}
@@ -831,10 +831,10 @@ public class StageGenerator : MonoBehaviour
 						if(lastStageTip == 0){
 								ffs = 0;
 						}
-						GameObject Hmaru = (GameObject)stageTips[ffs];
+						GameObject Hmaru = stageTips[ffs];
 						float cubutouyukka = yData - cubuYSize;
 						if(mapList[0] == 0){
-								Hmaru = (GameObject)stageTipsHole[rnd1];
+								Hmaru = stageTipsHole[rnd1];
 								lastStageTip = 0;
 								cubutouyukka = yData - cubuYSize - mt - 2.5f;
 						}
@@ -864,11 +864,11 @@ public class StageGenerator : MonoBehaviour
 						if(lastStageTip == 0){
 								ffs = 0;
 						}
-						GameObject Hmaru = (GameObject)stageTips[ffs];
+						GameObject Hmaru = stageTips[ffs];
 						lastStageTip = 1;
 						float cubutouyukka = yData - cubuYSize - 1.0f;
 						if(mapList[0] == 0){
-								Hmaru = (GameObject)stageTipsHole[rnd1];
+								Hmaru = stageTipsHole[rnd1];
 								lastStageTip = 0;
 								cubutouyukka = yData - cubuYSize - mt - 2.5f - 1.0f;
 						}

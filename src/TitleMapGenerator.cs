@@ -1136,12 +1136,12 @@ public class TitleMapGenerator : MonoBehaviour
 
                 if (!this.isCurveRight)
                 {
-                    this.targetCurve = (float)this.curveRange * 0.01f;
+                    this.targetCurve = this.curveRange * 0.01f;
                     this.isCurveRight = true;
                 }
                 else
                 {
-                    this.targetCurve = (float)this.curveRange * 0.01f * -1f;
+                    this.targetCurve = this.curveRange * 0.01f * -1f;
                     this.isCurveRight = false;
                 }
                 this.isCurveEnd = false;
@@ -1194,7 +1194,7 @@ public class TitleMapGenerator : MonoBehaviour
                 lastStageTip = 0;
             }
 
-            GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageObject, new Vector3(xData, yData, (float)tipIndex * StageTipSize), Quaternion.identity);
+            GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageObject, new Vector3(xData, yData, tipIndex * StageTipSize), Quaternion.identity);
             if (this.mapList[0] == 2)
             {
                 GameObject stageObject2 = (GameObject)UnityEngine.Object.Instantiate(this.trapTips[0], new Vector3(0f, 0f, 0f), Quaternion.identity);
@@ -1227,7 +1227,7 @@ public class TitleMapGenerator : MonoBehaviour
                 lastStageTip = 0;
             }
 
-            GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageObject, new Vector3(xData, yData, (float)tipIndex * StageTipSize), Quaternion.identity);
+            GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageObject, new Vector3(xData, yData, tipIndex * StageTipSize), Quaternion.identity);
             if (this.mapList[0] == 3)
             {
                 int bridgeLightRand = (GetRand() % 2) + 1;
@@ -1275,11 +1275,11 @@ public class TitleMapGenerator : MonoBehaviour
                 lastStageTip = 1;
                 if (this.isSpringSet)
                 {
-                    yData += (float)(this.springYRand / 10);
+                    yData += this.springYRand / 10;
                 }
             }
 
-            GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageObject, new Vector3(xData, yData, (float)tipIndex * StageTipSize), Quaternion.identity);
+            GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageObject, new Vector3(xData, yData, tipIndex * StageTipSize), Quaternion.identity);
             if (this.mapList[0] == 4)
             {
                 GameObject stageObject2 = (GameObject)UnityEngine.Object.Instantiate(this.trapTips[1], new Vector3(0f, 0f, 0f), Quaternion.identity);
@@ -1313,7 +1313,7 @@ public class TitleMapGenerator : MonoBehaviour
                 yData = this.yData - cubuYSize - OneLane_Under_distance - 2.5f - 1f;
             }
 
-            GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageObject, new Vector3(xData, yData, (float)tipIndex * StageTipSize), Quaternion.identity);
+            GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageObject, new Vector3(xData, yData, tipIndex * StageTipSize), Quaternion.identity);
             if (this.mapList[0] == 5)
             {
                 GameObject stageObject2 = (GameObject)UnityEngine.Object.Instantiate(this.trapTips[2], new Vector3(LanePiece.transform.position.x, LanePiece.transform.position.y + cubuYSize, LanePiece.transform.position.z), Quaternion.identity);
@@ -1339,7 +1339,7 @@ public class TitleMapGenerator : MonoBehaviour
             // would be.
             this.AdjustYData();
 
-            GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageTipsHole[0], new Vector3(xData, yData - cubuYSize - OneLane_Under_distance,(float)tipIndex * StageTipSize), Quaternion.identity);
+            GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageTipsHole[0], new Vector3(xData, yData - cubuYSize - OneLane_Under_distance,tipIndex * StageTipSize), Quaternion.identity);
             this.DestroyOldestMap();
             return LanePiece;
         }
@@ -1380,7 +1380,7 @@ public class TitleMapGenerator : MonoBehaviour
                     this.isSetSuddenWall = true;
                     this.yData += num2;
 
-                    GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageTipsHole[0], new Vector3(xData, yData - cubuYSize - num2,(float)tipIndex * StageTipSize), Quaternion.identity);
+                    GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageTipsHole[0], new Vector3(xData, yData - cubuYSize - num2,tipIndex * StageTipSize), Quaternion.identity);
                     lastStageTip = 0;
                     this.DestroyOldestMap();
                     return LanePiece;
@@ -1417,10 +1417,10 @@ public class TitleMapGenerator : MonoBehaviour
                     if (this.presentType == "downhill2")
                     {
                         // downhill2 adds an extra drop of 0..0.04 on each tile.
-                        this.yData -= (float)(GetRand() % 5 * 0.01f);
+                        this.yData -= GetRand() % 5 * 0.01f;
                     }
                 }
-                this.landYData = this.yData - (float)(GetRand() % 5) - 6;
+                this.landYData = this.yData - GetRand() % 5 - 6;
             }
         }
 
@@ -1447,7 +1447,7 @@ public class TitleMapGenerator : MonoBehaviour
             num = 1;
         }
 
-        GameObject LanePiece2 = (GameObject)UnityEngine.Object.Instantiate(this.stageTips[num], new Vector3(xData, yData - cubuYSize,(float)tipIndex * StageTipSize), Quaternion.identity);
+        GameObject LanePiece2 = (GameObject)UnityEngine.Object.Instantiate(this.stageTips[num], new Vector3(xData, yData - cubuYSize,tipIndex * StageTipSize), Quaternion.identity);
         if (lastStageTip == 0)
         {
             lastStageTip = 1;
