@@ -48,8 +48,8 @@ public class EnemyController : MonoBehaviour
 			this.deadCnt--;
 			this.moveDirection.z = 0f;
 			this.moveDirection.y = this.moveDirection.y - this.gravity * this.timeDelta * 1.8f;
-			Vector3 vector = base.transform.TransformDirection(this.moveDirection);
-			this.controller.Move(vector * this.timeDelta);
+			Vector3 globalDirection = base.transform.TransformDirection(this.moveDirection);
+			this.controller.Move(globalDirection * this.timeDelta);
 		}
 	}
 
@@ -116,34 +116,34 @@ public class EnemyController : MonoBehaviour
 		{
 			this.Jump();
 		}
-		float num = this.moveDirection.z + this.accelerationZ * this.timeDelta;
+		float moveZ = this.moveDirection.z + this.accelerationZ * this.timeDelta;
 		if (this.isSpring)
 		{
 			this.charBody.transform.rotation = Quaternion.Euler(new Vector3(330f, 0f, 0f));
-			this.moveDirection.z = Mathf.Clamp(num * 1.5f, 0f, this.speedZ * 10f);
+			this.moveDirection.z = Mathf.Clamp(moveZ * 1.5f, 0f, this.speedZ * 10f);
 			this.isSpring = false;
 			this.moveDirection.y = this.moveDirection.y - 0.8f;
 		}
 		else if (this.isWater)
 		{
-			this.moveDirection.z = Mathf.Clamp(num, 0f, this.speedZ / 2f);
+			this.moveDirection.z = Mathf.Clamp(moveZ, 0f, this.speedZ / 2f);
 			this.isWater = false;
 			this.moveDirection.y = this.moveDirection.y - 0.8f;
 		}
 		else if (this.isFan)
 		{
 			this.charBody.transform.rotation = Quaternion.Euler(new Vector3(330f, 0f, 0f));
-			this.moveDirection.z = Mathf.Clamp(num, 0f, this.speedZ / 1.6f);
+			this.moveDirection.z = Mathf.Clamp(moveZ, 0f, this.speedZ / 1.6f);
 			this.moveDirection.y -= 4.6f;
 		}
 		else
 		{
-			this.moveDirection.z = Mathf.Clamp(num, 0f, this.speedZ);
+			this.moveDirection.z = Mathf.Clamp(moveZ, 0f, this.speedZ);
 			this.moveDirection.y = this.moveDirection.y - 0.8f;
 		}
 		this.lastMoveY = this.moveDirection.y;
-		Vector3 vector = base.transform.TransformDirection(this.moveDirection);
-		this.controller.Move(vector * this.timeDelta);
+		Vector3 globalDirection = base.transform.TransformDirection(this.moveDirection);
+		this.controller.Move(globalDirection * this.timeDelta);
 		if (this.controller.isGrounded)
 		{
 			this.moveDirection.y = 0f;
@@ -265,7 +265,7 @@ public class EnemyController : MonoBehaviour
 
 	private int getRand()
 	{
-		return UnityEngine.Random.Range(0, 2147483647);
+		return UnityEngine.Random.Range(0, int.MaxValue);
 	}
 
 	private void OnTriggerEnter(Collider col)

@@ -100,7 +100,7 @@ public class GameConroller : MonoBehaviour
 			}
 			this.btnSet.GetComponent<Image>().color = new Color(1f, 1f, 1f, this.btnAlpah);
 		}
-		int num = (int)Mathf.Floor(this.distance / this.intervalMeter);
+		int intervalCount = (int)Mathf.Floor(this.distance / this.intervalMeter);
 		this.distanceTemp += Time.deltaTime * 30f;
 		this.distance = (int)this.distanceTemp;
 		if (this.distance - this.lastDistance > 100)
@@ -116,7 +116,7 @@ public class GameConroller : MonoBehaviour
 		{
 			if (this.timePlayer < this.maxSpeed)
 			{
-				if (this.distance > 0 && num > this.timeUpCntP)
+				if (this.distance > 0 && intervalCount > this.timeUpCntP)
 				{
 					this.timeUpCntP++;
 					this.timePlayer = this.speedLastPlayer + this.intervalSpeed;
@@ -142,7 +142,7 @@ public class GameConroller : MonoBehaviour
 		{
 			if (this.timeEnemy < this.maxSpeed)
 			{
-				if (this.distance > 0 && num > this.timeUpCntE)
+				if (this.distance > 0 && intervalCount > this.timeUpCntE)
 				{
 					this.timeUpCntE++;
 					this.timeEnemy = this.speedLastEnemy + this.intervalSpeed;

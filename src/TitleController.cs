@@ -138,19 +138,19 @@ public class TitleController : MonoBehaviour {
         {
             PlayerPrefs.SetString("LoginDate", currentDate);
 
-            int h1 = PlayerPrefs.GetInt("ITEM_HAVE_FREE1") + 1;
-            int h7 = PlayerPrefs.GetInt("ITEM_HAVE_FREE2") + 1;
-            if (h1 > 5)
+            int free1 = PlayerPrefs.GetInt("ITEM_HAVE_FREE1") + 1;
+            int free2 = PlayerPrefs.GetInt("ITEM_HAVE_FREE2") + 1;
+            if (free1 > 5)
             {
-                h1 = 5;
+                free1 = 5;
             }
-            if (h7 > 5)
+            if (free2 > 5)
             {
-                h7 = 5;
+                free2 = 5;
             }
 
-            PlayerPrefs.SetInt("ITEM_HAVE_FREE1", h1);
-            PlayerPrefs.SetInt("ITEM_HAVE_FREE2", h7);
+            PlayerPrefs.SetInt("ITEM_HAVE_FREE1", free1);
+            PlayerPrefs.SetInt("ITEM_HAVE_FREE2", free2);
             PlayerPrefs.Save();
 
             ShowLoginPannel();
