@@ -224,21 +224,21 @@ public class TitleMapGenerator : MonoBehaviour
     {
         // Speed grows by accelerationZ per second and is capped at 4.1. The clamp also stops it
         // from going negative.
-        float num = this.moveDirection.z + this.accelerationZ * Time.deltaTime;
-        this.moveDirection.z = Mathf.Clamp(num, 0f, 4.1f);
+        float moveZ = this.moveDirection.z + this.accelerationZ * Time.deltaTime;
+        this.moveDirection.z = Mathf.Clamp(moveZ, 0f, 4.1f);
         this.moveDirection.y = this.moveDirection.y - this.gravity * Time.deltaTime;
         // Turns the local velocity into world space with this object's rotation before moving, so
         // the runner follows this object's facing.
-        Vector3 vector = base.transform.TransformDirection(this.moveDirection);
-        this.player.Move(vector * Time.deltaTime);
+        Vector3 globalDirection = base.transform.TransformDirection(this.moveDirection);
+        this.player.Move(globalDirection * Time.deltaTime);
         // Tile index under the character. With preInstantiate 30 and z 3.2, tiles up to 50 are
         // asked for.
-        int num2 = (int)(this.character.position.z / StageTipSize);
+        int charPos = (int)(this.character.position.z / StageTipSize);
         // Generation only starts when the look-ahead passes the last built tile, so a character
         // standing still builds nothing more.
-        if (num2 + this.preInstantiate > this.currentTipIndex)
+        if (charPos + this.preInstantiate > this.currentTipIndex)
         {
-            this.UpdateStage(num2 + this.preInstantiate);
+            this.UpdateStage(charPos + this.preInstantiate);
         }
     }
 
@@ -445,18 +445,18 @@ public class TitleMapGenerator : MonoBehaviour
                 // the first time the counter passes a fresh roll. Here the run has addLongFlat+1
                 // to addLongFlat+3 cells, leaning toward the short end: with addLongFlat 2 that is
                 // 3..5 cells.
-                for (int num2 = 0; num2 <= GetRand() % 3 + addLongFlat; num2++)
+                for (int i = 0; i <= GetRand() % 3 + addLongFlat; i++)
                 {
                     this.mapList.Add(1);
                 }
 
                 // Gap of holeLong+1 to holeLong+3 cells. At holeLong 13 that is 14..16 tiles, or
                 // 2.24 to 2.56 units.
-                for (int num3 = 0; num3 <= GetRand() % 3 + holeLong; num3++)
+                for (int i = 0; i <= GetRand() % 3 + holeLong; i++)
                 {
                     this.mapList.Add(0);
                 }
-                for (int num4 = 0; num4 <= GetRand() % 3 + 7 + addLongFlat; num4++)
+                for (int i = 0; i <= GetRand() % 3 + 7 + addLongFlat; i++)
                 {
                     this.mapList.Add(1);
                 }
@@ -464,16 +464,16 @@ public class TitleMapGenerator : MonoBehaviour
             // Type2
             else if (getMapType < 6)
             {
-                for (int num2 = 0; num2 <= GetRand() % 3 + addLongFlat; num2++)
+                for (int i = 0; i <= GetRand() % 3 + addLongFlat; i++)
                 {
                     this.mapList.Add(1);
                 }
 
-                for (int num3 = 0; num3 <= GetRand() % 3 + 5; num3++)
+                for (int i = 0; i <= GetRand() % 3 + 5; i++)
                 {
                     this.mapList.Add(0);
                 }
-                for (int num4 = 0; num4 <= GetRand() % 3 + addLongFlat; num4++)
+                for (int i = 0; i <= GetRand() % 3 + addLongFlat; i++)
                 {
                     this.mapList.Add(1);
                 }
@@ -482,18 +482,18 @@ public class TitleMapGenerator : MonoBehaviour
             // Type3
             else if (getMapType < 9)
             {
-                for (int num2 = 0; num2 <= GetRand() % 3 + 2 + addLongFlat; num2++)
+                for (int i = 0; i <= GetRand() % 3 + 2 + addLongFlat; i++)
                 {
                     this.mapList.Add(1);
                 }
 
                 // Short gap of one or two cells before a short ground run.
-                for (int num3 = 0; num3 <= GetRand() % 2; num3++)
+                for (int i = 0; i <= GetRand() % 2; i++)
                 {
                     this.mapList.Add(0);
                 }
 
-                for (int num6 = 0; num6 <= GetRand() % 4 + 1; num6++)
+                for (int i = 0; i <= GetRand() % 4 + 1; i++)
                 {
                     this.mapList.Add(1);
                 }
@@ -501,20 +501,20 @@ public class TitleMapGenerator : MonoBehaviour
                 // Below 200 the second gap stays at 6..8 cells. Further on it grows with holeLong.
                 if (distance < 200)
                 {
-                    for (int num3 = 0; num3 <= GetRand() % 3 + 5; num3++)
+                    for (int i = 0; i <= GetRand() % 3 + 5; i++)
                     {
                         this.mapList.Add(0);
                     }
                 }
                 else
                 {
-                    for (int num3 = 0; num3 <= GetRand() % 3 + holeLong; num3++)
+                    for (int i = 0; i <= GetRand() % 3 + holeLong; i++)
                     {
                         this.mapList.Add(0);
                     }
                 }
 
-                for (int num4 = 0; num4 <= GetRand() % 3 + 3 + addLongFlat; num4++)
+                for (int i = 0; i <= GetRand() % 3 + 3 + addLongFlat; i++)
                 {
                     this.mapList.Add(1);
                 }
@@ -523,7 +523,7 @@ public class TitleMapGenerator : MonoBehaviour
             // Type4
             else if (getMapType < 11)
             {
-                for (int num2 = 0; num2 <= GetRand() % 3 + addLongFlat; num2++)
+                for (int i = 0; i <= GetRand() % 3 + addLongFlat; i++)
                 {
                     this.mapList.Add(1);
                 }
@@ -531,55 +531,55 @@ public class TitleMapGenerator : MonoBehaviour
                 if (distance < 200)
                 {
                     // Constant bound, so exactly two gap cells.
-                    for (int num3 = 0; num3 <= 1; num3++)
+                    for (int i = 0; i <= 1; i++)
                     {
                         this.mapList.Add(0);
                     }
 
-                    for (int num5 = 0; num5 <= GetRand() % 2 + addLongFlat; num5++)
+                    for (int i = 0; i <= GetRand() % 2 + addLongFlat; i++)
                     {
                         this.mapList.Add(1);
                     }
 
-                    for (int num3 = 0; num3 <= 1; num3++)
+                    for (int i = 0; i <= 1; i++)
                     {
                         this.mapList.Add(0);
                     }
-                    for (int num4 = 0; num4 <= GetRand() % 3 + addLongFlat; num4++)
+                    for (int i = 0; i <= GetRand() % 3 + addLongFlat; i++)
                     {
                         this.mapList.Add(1);
                     }
                 }
                 else
                 {
-                    for (int num3 = 0; num3 <= GetRand() % 3; num3++)
+                    for (int i = 0; i <= GetRand() % 3; i++)
                     {
                         this.mapList.Add(0);
                     }
 
-                    for (int num5 = 0; num5 <= GetRand() % 3; num5++)
+                    for (int i = 0; i <= GetRand() % 3; i++)
                     {
                         this.mapList.Add(1);
                     }
 
-                    for (int num3 = 0; num3 <= GetRand() % 3; num3++)
+                    for (int i = 0; i <= GetRand() % 3; i++)
                     {
                         this.mapList.Add(0);
                     }
                     // One time in three, one more pair of ground and gap is added.
                     if (GetRand() % 3 == 0)
                     {
-                        for (int num5 = 0; num5 <= GetRand() % 3; num5++)
+                        for (int i = 0; i <= GetRand() % 3; i++)
                         {
                             this.mapList.Add(1);
                         }
 
-                        for (int num3 = 0; num3 <= GetRand() % 3; num3++)
+                        for (int i = 0; i <= GetRand() % 3; i++)
                         {
                             this.mapList.Add(0);
                         }
                     }
-                    for (int num4 = 0; num4 <= GetRand() % 3 + addLongFlat; num4++)
+                    for (int i = 0; i <= GetRand() % 3 + addLongFlat; i++)
                     {
                         this.mapList.Add(1);
                     }
@@ -589,28 +589,28 @@ public class TitleMapGenerator : MonoBehaviour
             // Type5
             else
             {
-                for (int num2 = 0; num2 <= GetRand() % 3 + 3 + addLongFlat; num2++)
+                for (int i = 0; i <= GetRand() % 3 + 3 + addLongFlat; i++)
                 {
                     this.mapList.Add(1);
                 }
 
-                for (int num3 = 0; num3 <= GetRand() % 2 + 5; num3++)
+                for (int i = 0; i <= GetRand() % 2 + 5; i++)
                 {
                     this.mapList.Add(0);
                 }
 
-                for (int num5 = 0; num5 <= GetRand() % 2 + addLongFlat; num5++)
+                for (int i = 0; i <= GetRand() % 2 + addLongFlat; i++)
                 {
                     this.mapList.Add(1);
                 }
 
                 // Widest gap of the layouts, holeLong+1 to holeLong+7 cells.
-                for (int num3 = 0; num3 <= GetRand() % 7 + holeLong; num3++)
+                for (int i = 0; i <= GetRand() % 7 + holeLong; i++)
                 {
                     this.mapList.Add(0);
                 }
 
-                for (int num4 = 0; num4 <= GetRand() % 3 + 3 + addLongFlat; num4++)
+                for (int i = 0; i <= GetRand() % 3 + 3 + addLongFlat; i++)
                 {
                     this.mapList.Add(1);
                 }
@@ -680,24 +680,24 @@ public class TitleMapGenerator : MonoBehaviour
 
             // Lays cliffRand + 1 segments of ground, gap, longer ground and gap. getUpdown makes
             // each of these tiles climb.
-            for (int num2 = 0; num2 <= cliffRand; num2++)
+            for (int j = 0; j <= cliffRand; j++)
             {
-                for (int num2a = 0; num2a <= GetRand() % 3 + addLongFlat; num2a++)
+                for (int i = 0; i <= GetRand() % 3 + addLongFlat; i++)
                 {
                     this.mapList.Add(1);
                 }
 
-                for (int num3 = 0; num3 <= GetRand() % 7; num3++)
+                for (int i = 0; i <= GetRand() % 7; i++)
                 {
                     this.mapList.Add(0);
                 }
 
-                for (int num4 = 0; num4 <= GetRand() % 5 + 3 + addLongFlat; num4++)
+                for (int i = 0; i <= GetRand() % 5 + 3 + addLongFlat; i++)
                 {
                     this.mapList.Add(1);
                 }
 
-                for (int num5 = 0; num5 <= GetRand() % 5; num5++)
+                for (int i = 0; i <= GetRand() % 5; i++)
                 {
                     this.mapList.Add(0);
                 }
@@ -708,12 +708,12 @@ public class TitleMapGenerator : MonoBehaviour
             this.getUpdown("flat");
             // A fixed 17-cell gap comes first, then 18 to 20 ground cells. lastType is already
             // "land" while these tiles are built, so GenerateStage pins their height near 0.1.
-            for (int num = 0; num <= 16; num++)
+            for (int i = 0; i <= 16; i++)
             {
                 this.mapList.Add(0);
             }
 
-            for (int num4 = 0; num4 <= GetRand() % 3 + 17; num4++)
+            for (int i = 0; i <= GetRand() % 3 + 17; i++)
             {
                 this.mapList.Add(1);
             }
@@ -724,9 +724,9 @@ public class TitleMapGenerator : MonoBehaviour
         {
             // 6 to 9 segments. Each has 4..6 ground cells, a possible gap, then 4..6 more ground
             // cells.
-            for (int num3 = 0; num3 <= GetRand() % 4 + 5; num3++)
+            for (int j = 0; j <= GetRand() % 4 + 5; j++)
             {
-                for (int num2 = 0; num2 <= GetRand() % 3 + 3; num2++)
+                for (int i = 0; i <= GetRand() % 3 + 3; i++)
                 {
                     this.mapList.Add(1);
                 }
@@ -735,20 +735,20 @@ public class TitleMapGenerator : MonoBehaviour
                 // five a two-cell gap.
                 if (GetRand() % 3 == 0)
                 {
-                    for (int num6 = 0; num6 <= GetRand() % 3 + 5; num6++)
+                    for (int i = 0; i <= GetRand() % 3 + 5; i++)
                     {
                         this.mapList.Add(0);
                     }
                 }
                 else if (GetRand() % 5 == 0)
                 {
-                    for (int num6 = 0; num6 <= 1; num6++)
+                    for (int i = 0; i <= 1; i++)
                     {
                         this.mapList.Add(0);
                     }
                 }
 
-                for (int num4 = 0; num4 <= GetRand() % 3 + 3; num4++)
+                for (int i = 0; i <= GetRand() % 3 + 3; i++)
                 {
                     this.mapList.Add(1);
                 }
@@ -756,9 +756,9 @@ public class TitleMapGenerator : MonoBehaviour
         }
         else if (presentType == "downhill2")
         {
-            for (int num3 = 0; num3 <= GetRand() % 4 + 5; num3++)
+            for (int j = 0; j <= GetRand() % 4 + 5; j++)
             {
-                for (int num2 = 0; num2 <= GetRand() % 3 + 3; num2++)
+                for (int i = 0; i <= GetRand() % 3 + 3; i++)
                 {
                     this.mapList.Add(1);
                 }
@@ -768,43 +768,43 @@ public class TitleMapGenerator : MonoBehaviour
                 int trapRand = GetRand() % 5;
                 if (trapRand == 0)
                 {
-                    for (int num6 = 0; num6 <= GetRand() % 3 + 5; num6++)
+                    for (int i = 0; i <= GetRand() % 3 + 5; i++)
                     {
                         this.mapList.Add(0);
                     }
                 }
                 else if (trapRand == 1)
                 {
-                    for (int num6 = 0; num6 <= GetRand() % 2; num6++)
+                    for (int i = 0; i <= GetRand() % 2; i++)
                     {
                         this.mapList.Add(0);
                     }
                 }
                 else if (trapRand == 2)
                 {
-                    for (int num5 = 0; num5 <= GetRand() % 3; num5++)
+                    for (int i = 0; i <= GetRand() % 3; i++)
                     {
                         this.mapList.Add(0);
                     }
 
-                    for (int num5 = 0; num5 <= GetRand() % 3; num5++)
+                    for (int i = 0; i <= GetRand() % 3; i++)
                     {
                         this.mapList.Add(1);
                     }
 
-                    for (int num5 = 0; num5 <= GetRand() % 3; num5++)
+                    for (int i = 0; i <= GetRand() % 3; i++)
                     {
                         this.mapList.Add(0);
                     }
 
                     if (GetRand() % 3 == 0)
                     {
-                        for (int num5 = 0; num5 <= GetRand() % 3; num5++)
+                        for (int i = 0; i <= GetRand() % 3; i++)
                         {
                             this.mapList.Add(1);
                         }
 
-                        for (int num5 = 0; num5 <= GetRand() % 3; num5++)
+                        for (int i = 0; i <= GetRand() % 3; i++)
                         {
                             this.mapList.Add(0);
                         }
@@ -812,26 +812,26 @@ public class TitleMapGenerator : MonoBehaviour
                 }
                 else if (trapRand == 3)
                 {
-                    for (int num4 = 0; num4 <= GetRand() % 2; num4++)
+                    for (int i = 0; i <= GetRand() % 2; i++)
                     {
                         this.mapList.Add(0);
                     }
 
-                    for (int num4 = 0; num4 <= GetRand() % 4 + 1; num4++)
+                    for (int i = 0; i <= GetRand() % 4 + 1; i++)
                     {
                         this.mapList.Add(1);
                     }
 
                     if (distance < 200)
                     {
-                        for (int num8 = 0; num8 <= GetRand() % 3 + 5; num8++)
+                        for (int i = 0; i <= GetRand() % 3 + 5; i++)
                         {
                             this.mapList.Add(0);
                         }
                     }
                     else
                     {
-                        for (int num2 = 0; num2 <= GetRand() % 3 + holeLong; num2++)
+                        for (int i = 0; i <= GetRand() % 3 + holeLong; i++)
                         {
                             this.mapList.Add(0);
                         }
@@ -839,12 +839,12 @@ public class TitleMapGenerator : MonoBehaviour
                 }
                 else
                 {
-                    for (int num2 = 0; num2 <= GetRand() % 3 + holeLong; num2++)
+                    for (int i = 0; i <= GetRand() % 3 + holeLong; i++)
                     {
                         this.mapList.Add(0);
                     }
                 }
-                for (int num4 = 0; num4 <= GetRand() % 3 + 3; num4++)
+                for (int i = 0; i <= GetRand() % 3 + 3; i++)
                 {
                     this.mapList.Add(1);
                 }
@@ -853,9 +853,9 @@ public class TitleMapGenerator : MonoBehaviour
         else if (presentType == "downhill3")
         {
             // Shorter than downhill2, with 3 or 4 segments and slightly narrower gaps.
-            for (int num3 = 0; num3 <= GetRand() % 2 + 2; num3++)
+            for (int j = 0; j <= GetRand() % 2 + 2; j++)
             {
-                for (int num2 = 0; num2 <= GetRand() % 3 + 3; num2++)
+                for (int i = 0; i <= GetRand() % 3 + 3; i++)
                 {
                     this.mapList.Add(1);
                 }
@@ -863,43 +863,43 @@ public class TitleMapGenerator : MonoBehaviour
                 int trapRand = GetRand() % 5;
                 if (trapRand == 0)
                 {
-                    for (int num6 = 0; num6 <= GetRand() % 2 + 3; num6++)
+                    for (int i = 0; i <= GetRand() % 2 + 3; i++)
                     {
                         this.mapList.Add(0);
                     }
                 }
                 else if (trapRand == 1)
                 {
-                    for (int num6 = 0; num6 <= GetRand() % 2; num6++)
+                    for (int i = 0; i <= GetRand() % 2; i++)
                     {
                         this.mapList.Add(0);
                     }
                 }
                 else if (trapRand == 2)
                 {
-                    for (int num5 = 0; num5 <= GetRand() % 3; num5++)
+                    for (int i = 0; i <= GetRand() % 3; i++)
                     {
                         this.mapList.Add(0);
                     }
 
-                    for (int num5 = 0; num5 <= GetRand() % 3 + 1; num5++)
+                    for (int i = 0; i <= GetRand() % 3 + 1; i++)
                     {
                         this.mapList.Add(1);
                     }
 
-                    for (int num5 = 0; num5 <= GetRand() % 3; num5++)
+                    for (int i = 0; i <= GetRand() % 3; i++)
                     {
                         this.mapList.Add(0);
                     }
 
                     if (GetRand() % 3 == 0)
                     {
-                        for (int num5 = 0; num5 <= GetRand() % 3; num5++)
+                        for (int i = 0; i <= GetRand() % 3; i++)
                         {
                             this.mapList.Add(1);
                         }
 
-                        for (int num5 = 0; num5 <= GetRand() % 3; num5++)
+                        for (int i = 0; i <= GetRand() % 3; i++)
                         {
                             this.mapList.Add(0);
                         }
@@ -907,26 +907,26 @@ public class TitleMapGenerator : MonoBehaviour
                 }
                 else if (trapRand == 3)
                 {
-                    for (int num4 = 0; num4 <= GetRand() % 2; num4++)
+                    for (int i = 0; i <= GetRand() % 2; i++)
                     {
                         this.mapList.Add(0);
                     }
 
-                    for (int num4 = 0; num4 <= GetRand() % 4 + 1; num4++)
+                    for (int i = 0; i <= GetRand() % 4 + 1; i++)
                     {
                         this.mapList.Add(1);
                     }
 
                     if (distance < 200)
                     {
-                        for (int num8 = 0; num8 <= GetRand() % 3 + 4; num8++)
+                        for (int i = 0; i <= GetRand() % 3 + 4; i++)
                         {
                             this.mapList.Add(0);
                         }
                     }
                     else
                     {
-                        for (int num2 = 0; num2 <= GetRand() % 2 + holeLong; num2++)
+                        for (int i = 0; i <= GetRand() % 2 + holeLong; i++)
                         {
                             this.mapList.Add(0);
                         }
@@ -934,12 +934,12 @@ public class TitleMapGenerator : MonoBehaviour
                 }
                 else
                 {
-                    for (int num2 = 0; num2 <= GetRand() % 2 + holeLong; num2++)
+                    for (int i = 0; i <= GetRand() % 2 + holeLong; i++)
                     {
                         this.mapList.Add(0);
                     }
                 }
-                for (int num4 = 0; num4 <= GetRand() % 3 + 3; num4++)
+                for (int i = 0; i <= GetRand() % 3 + 3; i++)
                 {
                     this.mapList.Add(1);
                 }
@@ -947,7 +947,7 @@ public class TitleMapGenerator : MonoBehaviour
         }
         else if (presentType == "marsh")
         {
-            for (int num5 = 0; num5 <= 10; num5++)
+            for (int i = 0; i <= 10; i++)
             {
                 this.mapList.Add(1);
             }
@@ -955,19 +955,19 @@ public class TitleMapGenerator : MonoBehaviour
             // Anchor 2 comes after 11 ground cells and is followed by 23 gap cells. GenerateStage
             // hangs the marsh object on the anchor tile.
             this.mapList.Add(2);
-            for (int num = 0; num <= 22; num++)
+            for (int i = 0; i <= 22; i++)
             {
                 this.mapList.Add(0);
             }
 
-            for (int num5 = 0; num5 <= 10; num5++)
+            for (int i = 0; i <= 10; i++)
             {
                 this.mapList.Add(1);
             }
         }
         else if (presentType == "bridge")
         {
-            for (int num5 = 0; num5 <= 10; num5++)
+            for (int i = 0; i <= 10; i++)
             {
                 this.mapList.Add(1);
             }
@@ -975,19 +975,19 @@ public class TitleMapGenerator : MonoBehaviour
             // Anchor 3 is followed by 14 gap cells. On the anchor tile GenerateStage returns the
             // bridge object in place of ground.
             this.mapList.Add(3);
-            for (int num = 0; num <= 13; num++)
+            for (int i = 0; i <= 13; i++)
             {
                 this.mapList.Add(0);
             }
 
-            for (int num5 = 0; num5 <= 10; num5++)
+            for (int i = 0; i <= 10; i++)
             {
                 this.mapList.Add(1);
             }
         }
         else if (presentType == "spring")
         {
-            for (int num5 = 0; num5 <= 5; num5++)
+            for (int i = 0; i <= 5; i++)
             {
                 this.mapList.Add(1);
             }
@@ -995,19 +995,19 @@ public class TitleMapGenerator : MonoBehaviour
             // Anchor 4 places the spring. It also sets isSpringSet, which raises the ground cells
             // after it.
             this.mapList.Add(4);
-            for (int num = 0; num <= 19; num++)
+            for (int i = 0; i <= 19; i++)
             {
                 this.mapList.Add(0);
             }
 
-            for (int num5 = 0; num5 <= 10; num5++)
+            for (int i = 0; i <= 10; i++)
             {
                 this.mapList.Add(1);
             }
         }
         else if (presentType == "fan")
         {
-            for (int num5 = 0; num5 <= 5; num5++)
+            for (int i = 0; i <= 5; i++)
             {
                 this.mapList.Add(1);
             }
@@ -1015,32 +1015,32 @@ public class TitleMapGenerator : MonoBehaviour
             // Repeated three times: 6 ground, anchor 5, 10 gap cells. The pattern closes with 6
             // ground cells.
             this.mapList.Add(5);
-            for (int num = 0; num <= 9; num++)
+            for (int i = 0; i <= 9; i++)
             {
                 this.mapList.Add(0);
             }
 
-            for (int num5 = 0; num5 <= 5; num5++)
+            for (int i = 0; i <= 5; i++)
             {
                 this.mapList.Add(1);
             }
             this.mapList.Add(5);
-            for (int num = 0; num <= 9; num++)
+            for (int i = 0; i <= 9; i++)
             {
                 this.mapList.Add(0);
             }
 
-            for (int num5 = 0; num5 <= 5; num5++)
+            for (int i = 0; i <= 5; i++)
             {
                 this.mapList.Add(1);
             }
             this.mapList.Add(5);
-            for (int num = 0; num <= 9; num++)
+            for (int i = 0; i <= 9; i++)
             {
                 this.mapList.Add(0);
             }
 
-            for (int num5 = 0; num5 <= 5; num5++)
+            for (int i = 0; i <= 5; i++)
             {
                 this.mapList.Add(1);
             }
@@ -1050,7 +1050,7 @@ public class TitleMapGenerator : MonoBehaviour
         {
             // Default run of 4..15 ground cells. The "normal" label lets GenerateStage place
             // sudden walls in it.
-            for (int num7 = 0; num7 <= GetRand() % 12 + 3; num7++)
+            for (int i = 0; i <= GetRand() % 12 + 3; i++)
             {
                 this.mapList.Add(1);
             }
@@ -1087,12 +1087,12 @@ public class TitleMapGenerator : MonoBehaviour
         }
         else
         {
-            int num = GetRand() % 12;
-            if (num < 5)
+            int rand = GetRand() % 12;
+            if (rand < 5)
             {
                 this.upDown = 1;
             }
-            else if (num < 10)
+            else if (rand < 10)
             {
                 this.upDown = -1;
             }
@@ -1118,10 +1118,10 @@ public class TitleMapGenerator : MonoBehaviour
 
         this.tipNum++;
 
-        int num = UnityEngine.Random.Range(0, this.stageTips.Length);
+        int nextStageTip = UnityEngine.Random.Range(0, this.stageTips.Length);
 
-        float num2 = 0.1f;
-        int num3 = 0;
+        float yVarRand = 0.1f;
+        int rand = 0;
         int snowType = 1;
         // 左右カーブ
         if (distance > 1)
@@ -1349,21 +1349,21 @@ public class TitleMapGenerator : MonoBehaviour
         {
             // Height steps only start after tile 20. Half the time the step is 0.01..0.04,
             // otherwise 0.02..0.07.
-            num3 = GetRand() % 20;
-            if (num3 < 10)
+            rand = GetRand() % 20;
+            if (rand < 10)
             {
-                num2 = (float)((GetRand() % 4 + 1) * 0.01);
+                yVarRand = (float)((GetRand() % 4 + 1) * 0.01);
             }
-            else if (num3 < 20)
+            else if (rand < 20)
             {
-                num2 = (float)((GetRand() % 6 + 2) * 0.01);
+                yVarRand = (float)((GetRand() % 6 + 2) * 0.01);
             }
 
             // While cliff tiles are built, lastType is "cliff", so the step is steeper: 0.072 or
             // 0.09.
             if (this.lastType == "cliff")
             {
-                num2 = (float)(((GetRand() % 2) + 4) * 0.018);
+                yVarRand = (float)(((GetRand() % 2) + 4) * 0.018);
             }
 
             this.suddenWallInterval--;
@@ -1371,16 +1371,16 @@ public class TitleMapGenerator : MonoBehaviour
             if (this.presentType == "normal")
             {
                 // Once the countdown reaches zero on an uphill "normal" run, the height jumps
-                // 0.2..0.4. The hole prefab goes in at the old level (yData - cubuYSize - num2),
+                // 0.2..0.4. The hole prefab goes in at the old level (yData - cubuYSize - yVarRand),
                 // and isSetSuddenWall makes the next tile use stageTips[0].
                 if (upDown == 1 && this.suddenWallInterval <= 0)
                 {
-                    num2 = (float)((GetRand() % 3 + 2) * 0.1);
+                    yVarRand = (float)((GetRand() % 3 + 2) * 0.1);
                     this.suddenWallIntervalReset();
                     this.isSetSuddenWall = true;
-                    this.yData += num2;
+                    this.yData += yVarRand;
 
-                    GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageTipsHole[0], new Vector3(xData, yData - cubuYSize - num2,tipIndex * StageTipSize), Quaternion.identity);
+                    GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageTipsHole[0], new Vector3(xData, yData - cubuYSize - yVarRand,tipIndex * StageTipSize), Quaternion.identity);
                     lastStageTip = 0;
                     this.DestroyOldestMap();
                     return LanePiece;
@@ -1409,11 +1409,11 @@ public class TitleMapGenerator : MonoBehaviour
             {
                     if (upDown == 1)
                 {
-                    this.yData += num2;
+                    this.yData += yVarRand;
                 }
                 else if (upDown == -1)
                 {
-                    this.yData -= num2;
+                    this.yData -= yVarRand;
                     if (this.presentType == "downhill2")
                     {
                         // downhill2 adds an extra drop of 0..0.04 on each tile.
@@ -1439,15 +1439,15 @@ public class TitleMapGenerator : MonoBehaviour
         // After a gap or a sudden wall the ground uses prefab 0. Otherwise it uses prefab 1.
         if (lastStageTip == 0 || this.isSetSuddenWall)
         {
-            num = 0;
+            nextStageTip = 0;
             this.isSetSuddenWall = false;
         }
         else
         {
-            num = 1;
+            nextStageTip = 1;
         }
 
-        GameObject LanePiece2 = (GameObject)UnityEngine.Object.Instantiate(this.stageTips[num], new Vector3(xData, yData - cubuYSize,tipIndex * StageTipSize), Quaternion.identity);
+        GameObject LanePiece2 = (GameObject)UnityEngine.Object.Instantiate(this.stageTips[nextStageTip], new Vector3(xData, yData - cubuYSize,tipIndex * StageTipSize), Quaternion.identity);
         if (lastStageTip == 0)
         {
             lastStageTip = 1;
