@@ -18,30 +18,12 @@ public class ItemBuyComp : MonoBehaviour
 			this.itemBuyImage1.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
 			this.itemBuyImage2.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
 			this.explain.text = "毒キノコ 30個セットを\n購入しました。";
-			this.explain2.text = string.Concat(new object[]
-			{
-				"毒キノコ✖",
-				PlayerPrefs.GetInt("ITEM_HAVE_FREE1") + PlayerPrefs.GetInt("ITEM_HAVE1"),
-				"(無料:",
-				PlayerPrefs.GetInt("ITEM_HAVE_FREE1"),
-				"/課金:",
-				PlayerPrefs.GetInt("ITEM_HAVE1"),
-				")"
-			});
+			this.explain2.text = "毒キノコ✖" + (PlayerPrefs.GetInt("ITEM_HAVE_FREE1") + PlayerPrefs.GetInt("ITEM_HAVE1")) + "(無料:" + PlayerPrefs.GetInt("ITEM_HAVE_FREE1") + "/課金:" + PlayerPrefs.GetInt("ITEM_HAVE1") + ")";
 			return;
 		}
 		this.itemBuyImage1.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
 		this.itemBuyImage2.GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
-		this.explain2.text = string.Concat(new object[]
-		{
-			"葉っぱ✖",
-			PlayerPrefs.GetInt("ITEM_HAVE_FREE2") + PlayerPrefs.GetInt("ITEM_HAVE2"),
-			"(無料:",
-			PlayerPrefs.GetInt("ITEM_HAVE_FREE2"),
-			"/課金:",
-			PlayerPrefs.GetInt("ITEM_HAVE2"),
-			")"
-		});
+		this.explain2.text = "葉っぱ✖" + (PlayerPrefs.GetInt("ITEM_HAVE_FREE2") + PlayerPrefs.GetInt("ITEM_HAVE2")) + "(無料:" + PlayerPrefs.GetInt("ITEM_HAVE_FREE2") + "/課金:" + PlayerPrefs.GetInt("ITEM_HAVE2") + ")";
 		this.explain.text = "葉っぱ 30個セットを\n購入しました！";
 	}
 

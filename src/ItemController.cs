@@ -14,44 +14,16 @@ public class ItemController : MonoBehaviour
 		PlayerPrefs.Save();
 		this.itemTxt1.text = "毒キノコ✖" + (PlayerPrefs.GetInt("ITEM_HAVE_FREE1") + PlayerPrefs.GetInt("ITEM_HAVE1"));
 		this.itemTxt2.text = "葉っぱ✖" + (PlayerPrefs.GetInt("ITEM_HAVE_FREE2") + PlayerPrefs.GetInt("ITEM_HAVE2"));
-		this.itemNum1.text = string.Concat(new object[]
-		{
-			"(無料:",
-			PlayerPrefs.GetInt("ITEM_HAVE_FREE1"),
-			"/課金:",
-			PlayerPrefs.GetInt("ITEM_HAVE1"),
-			")"
-		});
-		this.itemNum2.text = string.Concat(new object[]
-		{
-			"(無料:",
-			PlayerPrefs.GetInt("ITEM_HAVE_FREE2"),
-			"/課金:",
-			PlayerPrefs.GetInt("ITEM_HAVE2"),
-			")"
-		});
+		this.itemNum1.text = "(無料:" + PlayerPrefs.GetInt("ITEM_HAVE_FREE1") + "/課金:" + PlayerPrefs.GetInt("ITEM_HAVE1") + ")";
+		this.itemNum2.text = "(無料:" + PlayerPrefs.GetInt("ITEM_HAVE_FREE2") + "/課金:" + PlayerPrefs.GetInt("ITEM_HAVE2") + ")";
 	}
 
 	public void ReloadTxt()
 	{
 		this.itemTxt1.text = "毒キノコ✖" + (PlayerPrefs.GetInt("ITEM_HAVE_FREE1") + PlayerPrefs.GetInt("ITEM_HAVE1"));
 		this.itemTxt2.text = "葉っぱ✖" + (PlayerPrefs.GetInt("ITEM_HAVE_FREE2") + PlayerPrefs.GetInt("ITEM_HAVE2"));
-		this.itemNum1.text = string.Concat(new object[]
-		{
-			"(無料:",
-			PlayerPrefs.GetInt("ITEM_HAVE_FREE1"),
-			"/課金:",
-			PlayerPrefs.GetInt("ITEM_HAVE1"),
-			")"
-		});
-		this.itemNum2.text = string.Concat(new object[]
-		{
-			"(無料:",
-			PlayerPrefs.GetInt("ITEM_HAVE_FREE2"),
-			"/課金:",
-			PlayerPrefs.GetInt("ITEM_HAVE2"),
-			")"
-		});
+		this.itemNum1.text = "(無料:" + PlayerPrefs.GetInt("ITEM_HAVE_FREE1") + "/課金:" + PlayerPrefs.GetInt("ITEM_HAVE1") + ")";
+		this.itemNum2.text = "(無料:" + PlayerPrefs.GetInt("ITEM_HAVE_FREE2") + "/課金:" + PlayerPrefs.GetInt("ITEM_HAVE2") + ")";
 	}
 
 	public void OpenBuyWindowItem1()
@@ -158,20 +130,8 @@ public class ItemController : MonoBehaviour
 	public void SetItemHistoryOn()
 	{
 		this.itemHistoryWindow.SetActive(true);
-		this.itemHistoryTxt1.text = string.Concat(new object[]
-		{
-			"購入分:",
-			PlayerPrefs.GetInt("ITEM_HAVE1"),
-			" 無料配布分:",
-			PlayerPrefs.GetInt("ITEM_HAVE_FREE1")
-		});
-		this.itemHistoryTxt2.text = string.Concat(new object[]
-		{
-			"購入分:",
-			PlayerPrefs.GetInt("ITEM_HAVE2"),
-			" 無料配布分:",
-			PlayerPrefs.GetInt("ITEM_HAVE_FREE2")
-		});
+		this.itemHistoryTxt1.text = "購入分:" + PlayerPrefs.GetInt("ITEM_HAVE1") + " 無料配布分:" + PlayerPrefs.GetInt("ITEM_HAVE_FREE1");
+		this.itemHistoryTxt2.text = "購入分:" + PlayerPrefs.GetInt("ITEM_HAVE2") + " 無料配布分:" + PlayerPrefs.GetInt("ITEM_HAVE_FREE2");
 	}
 
 	public void SetItemHistoryOff()
