@@ -34,14 +34,14 @@ public class RankingManager : SingletonMonoBehaviour<RankingManager>
 		DontDestroyOnLoad(gameObject);
 	}
 
-	public void SighUp(string name)
+	public void SignUp(string name)
 	{
 		if (isSignedUp)
 		{
 			return;
 		}
 		isSignedUp = true;
-		LobiService.SignUp(name, status => Debug.Log("SighUp: " + status));
+		LobiService.SignUp(name, status => Debug.Log("SignUp: " + status));
 	}
 
 	public void ChangeName(string name)

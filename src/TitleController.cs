@@ -97,7 +97,7 @@ public class TitleController : MonoBehaviour {
         {
             playerName = PlayerPrefs.GetString ("playerName");
         }
-        RankingManager.Instance.SighUp (playerName);
+        RankingManager.Instance.SignUp (playerName);
         // 自分のランク情報、渡した後でないと取れない
         myRank = RankingManager.Instance.MyRankList[RankingManager.RankingType.Score1];
         // -1だと未ランク。

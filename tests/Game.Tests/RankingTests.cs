@@ -18,7 +18,7 @@ public class RankingTests : TestBase
 		Assert.Equal(-1, ranking.MyRankList[RankingManager.RankingType.Score1]);
 		Assert.Equal(-1, ranking.MyRankList[RankingManager.RankingType.Score2]);
 
-		ranking.SighUp("鈴木");
+		ranking.SignUp("鈴木");
 		ranking.SendRanking(RankingManager.RankingType.Score1, 0);
 		Assert.Equal(-1, ranking.MyRankList[RankingManager.RankingType.Score1]);
 		for (int i = 0; i < 61; i++) Engine.Step();
@@ -56,7 +56,7 @@ public class RankingTests : TestBase
 	public void NewNameShowsInTheGlobalRanking()
 	{
 		var ranking = NewManager();
-		ranking.SighUp("鈴木");
+		ranking.SignUp("鈴木");
 		ranking.SendRanking(RankingManager.RankingType.Score1, 120);
 		ranking.ChangeName("山田");
 
