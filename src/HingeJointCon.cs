@@ -8,7 +8,7 @@ public class HingeJointCon : MonoBehaviour
 
 	private void OnTriggerEnter(Collider col)
 	{
-		UnityEngine.Debug.Log(col.gameObject.tag);
+		Debug.Log(col.gameObject.tag);
 		if (col.gameObject.tag == "Player" || col.gameObject.tag == "Enemy")
 		{
 			base.GetComponent<Rigidbody>().AddForce((base.transform.forward - base.transform.up) * 1f, ForceMode.VelocityChange);

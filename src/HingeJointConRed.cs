@@ -10,7 +10,7 @@ public class HingeJointConRed : MonoBehaviour
 	{
 		if (col.gameObject.tag == "Player" || col.gameObject.tag == "Enemy")
 		{
-			UnityEngine.Debug.Log(col.gameObject.tag);
+			Debug.Log(col.gameObject.tag);
 			base.GetComponent<Rigidbody>().AddForce((base.transform.forward - base.transform.up) * 100f, ForceMode.VelocityChange);
 		}
 	}

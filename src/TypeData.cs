@@ -17,12 +17,12 @@ public static class TypeData
         SPD,
     }
 
-    public static bool ContainsKey<T>(string tagetKey)
+    public static bool ContainsKey<T>(string targetKey)
     {
         foreach (var enumNum in System.Enum.GetValues(typeof(T)))
         {
             // Compares names exactly, so matching is case-sensitive.
-            if (enumNum.ToString() == tagetKey)
+            if (enumNum.ToString() == targetKey)
             {
                 return true;
             }
