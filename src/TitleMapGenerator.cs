@@ -1197,12 +1197,12 @@ public class TitleMapGenerator : MonoBehaviour
             GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageObject, new Vector3(xData, yData, tipIndex * StageTipSize), Quaternion.identity);
             if (this.mapList[0] == 2)
             {
-                GameObject stageObject2 = (GameObject)UnityEngine.Object.Instantiate(this.trapTips[0], new Vector3(0f, 0f, 0f), Quaternion.identity);
+                GameObject trap = (GameObject)UnityEngine.Object.Instantiate(this.trapTips[0], new Vector3(0f, 0f, 0f), Quaternion.identity);
                 lastStageTip = 1;
                 // Parented to the anchor tile, so it is destroyed together with that tile when the
                 // tile leaves generatedStageList.
-                stageObject2.transform.parent = LanePiece.transform;
-                stageObject2.transform.position = new Vector3(LanePiece.transform.position.x, LanePiece.transform.position.y + 7f, LanePiece.transform.position.z + 4.48f);
+                trap.transform.parent = LanePiece.transform;
+                trap.transform.position = new Vector3(LanePiece.transform.position.x, LanePiece.transform.position.y + 7f, LanePiece.transform.position.z + 4.48f);
             }
             this.DestroyOldestMap();
             return LanePiece;
@@ -1236,19 +1236,19 @@ public class TitleMapGenerator : MonoBehaviour
                 // trapTips[3] and trapTips[4] have equal odds.
                 if (GetRand() % 2 == 0) { bridgeNum = 4; }
 
-                GameObject stageObject2 = (GameObject)UnityEngine.Object.Instantiate(this.trapTips[bridgeNum], new Vector3(LanePiece.transform.position.x, LanePiece.transform.position.y + cubuYSize, LanePiece.transform.position.z), Quaternion.identity);
+                GameObject trap = (GameObject)UnityEngine.Object.Instantiate(this.trapTips[bridgeNum], new Vector3(LanePiece.transform.position.x, LanePiece.transform.position.y + cubuYSize, LanePiece.transform.position.z), Quaternion.identity);
 
                 if (bridgeLightRand == 2)
                 {
                     GameObject stageObjectLight = (GameObject)UnityEngine.Object.Instantiate(this.trapTips[3], new Vector3(0f, 0f, 0f), Quaternion.identity);
-                    stageObjectLight.transform.parent = stageObject2.transform;
-                    stageObjectLight.transform.position = new Vector3(stageObject2.transform.position.x, stageObject2.transform.position.y + 0.2f, stageObject2.transform.position.z);
+                    stageObjectLight.transform.parent = trap.transform;
+                    stageObjectLight.transform.position = new Vector3(trap.transform.position.x, trap.transform.position.y + 0.2f, trap.transform.position.z);
                 }
                 // The plain tile is destroyed and the bridge is returned in its place, so the
                 // bridge is what generatedStageList tracks and later destroys.
                 UnityEngine.Object.Destroy(LanePiece);
                 this.DestroyOldestMap();
-                return stageObject2;
+                return trap;
             }
             this.DestroyOldestMap();
             return LanePiece;
@@ -1282,9 +1282,9 @@ public class TitleMapGenerator : MonoBehaviour
             GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageObject, new Vector3(xData, yData, tipIndex * StageTipSize), Quaternion.identity);
             if (this.mapList[0] == 4)
             {
-                GameObject stageObject2 = (GameObject)UnityEngine.Object.Instantiate(this.trapTips[1], new Vector3(0f, 0f, 0f), Quaternion.identity);
-                stageObject2.transform.parent = LanePiece.transform;
-                stageObject2.transform.position = new Vector3(LanePiece.transform.position.x, LanePiece.transform.position.y + cubuYSize - 0.12f, LanePiece.transform.position.z + 0.32f - 0.05f);
+                GameObject trap = (GameObject)UnityEngine.Object.Instantiate(this.trapTips[1], new Vector3(0f, 0f, 0f), Quaternion.identity);
+                trap.transform.parent = LanePiece.transform;
+                trap.transform.position = new Vector3(LanePiece.transform.position.x, LanePiece.transform.position.y + cubuYSize - 0.12f, LanePiece.transform.position.z + 0.32f - 0.05f);
                 this.isSpringSet = true;
                 this.DestroyOldestMap();
                 return LanePiece;
@@ -1316,11 +1316,11 @@ public class TitleMapGenerator : MonoBehaviour
             GameObject LanePiece = (GameObject)UnityEngine.Object.Instantiate(stageObject, new Vector3(xData, yData, tipIndex * StageTipSize), Quaternion.identity);
             if (this.mapList[0] == 5)
             {
-                GameObject stageObject2 = (GameObject)UnityEngine.Object.Instantiate(this.trapTips[2], new Vector3(LanePiece.transform.position.x, LanePiece.transform.position.y + cubuYSize, LanePiece.transform.position.z), Quaternion.identity);
+                GameObject trap = (GameObject)UnityEngine.Object.Instantiate(this.trapTips[2], new Vector3(LanePiece.transform.position.x, LanePiece.transform.position.y + cubuYSize, LanePiece.transform.position.z), Quaternion.identity);
                 // Parented so that it goes away with the anchor tile. The position set next
                 // overrides the one given at creation.
-                stageObject2.transform.parent = LanePiece.transform;
-                stageObject2.transform.position = new Vector3(LanePiece.transform.position.x, LanePiece.transform.position.y + 7.2f, LanePiece.transform.position.z + 4.7999997f);
+                trap.transform.parent = LanePiece.transform;
+                trap.transform.position = new Vector3(LanePiece.transform.position.x, LanePiece.transform.position.y + 7.2f, LanePiece.transform.position.z + 4.7999997f);
 
                 lastStageTip = 1;
             }
