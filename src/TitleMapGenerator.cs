@@ -1371,8 +1371,8 @@ public class TitleMapGenerator : MonoBehaviour
             if (this.presentType == "normal")
             {
                 // Once the countdown reaches zero on an uphill "normal" run, the height jumps
-                // 0.2..0.4. The hole prefab goes in at the old level (yData - cubuYSize - yVarRand),
-                // and isSetSuddenWall makes the next tile use stageTips[0].
+                // 0.2..0.4. The hole prefab goes in at the old level (yData - cubuYSize -
+                // yVarRand), and isSetSuddenWall makes the next tile use stageTips[0].
                 if (upDown == 1 && this.suddenWallInterval <= 0)
                 {
                     yVarRand = (float)((GetRand() % 3 + 2) * 0.1);
